@@ -1,0 +1,158 @@
+using System;
+using System.Media;
+using System.Threading;
+using SpellPictureGame.Properties;
+
+namespace SpellPictureGame
+{
+    /// <summary>
+    /// 用于播放应用程序中的各种音效
+    /// </summary>
+    public class PlayMusic
+    {
+        /// <summary>
+        /// One player is shared by every sound. A sound switch replaces it, so only the latest
+        /// sound keeps a live player.
+        /// </summary>
+        public SoundPlayer player = null;
+
+        /// <summary>
+        /// 播放打开游戏窗体的音乐，有新线程来完成
+        /// </summary>
+        public void PlayOpenMusic()
+        {
+            // Each call starts its own thread, so quick repeated calls can overlap.
+            Thread th = new Thread(new ThreadStart(this.PlayOpenMusicOfNewThread));
+            th.Start();
+        }
+        /// <summary>
+        /// 在新线程中播放打开窗体音效
+        /// </summary>
+        private void PlayOpenMusicOfNewThread()
+        {
+            // The player is rebuilt only when it holds no player or holds a different sound
+            // stream; a repeat of the same sound reuses it.
+            if (player == null || !player.Stream.Equals(Resources.openSound))
+            {
+                // The new player is stored before the old one is disposed, so the field never
+                // points at a disposed player.
+                SoundPlayer old = player;
+                player = new SoundPlayer(Resources.openSound);
+                if (old != null)
+                {
+                    old.Dispose();
+                }
+            }
+            player.Play();
+        }
+
+
+
+        /// <summary>
+        /// Plays the close sound on a new thread, the same way as the other sounds.
+        /// </summary>
+        public void PlayCloseMusic()
+        {
+            Thread th = new Thread(new ThreadStart(this.PlayCloseMusicOfNewThread));
+            th.Start();
+        }
+        /// <summary>
+        /// 在新线程中播放关闭窗体音效
+        /// </summary>
+        private void PlayCloseMusicOfNewThread()
+        {
+            if (player == null || !player.Stream.Equals(Resources.CloseSound))
+            {
+                SoundPlayer old = player;
+                player = new SoundPlayer(Resources.CloseSound);
+                if (old != null)
+                    old.Dispose();
+            }
+
+            player.Play();
+            // Keeps this worker thread alive for one second after Play returns.
+            Thread.Sleep(1000);
+        }
+
+
+        /// <summary>
+        /// 播放移动图像块音效，由新线程完成
+        /// </summary>
+        public void PlayMoveMusic()
+        {
+            Thread th = new Thread(new ThreadStart(this.PlayMoveMusicOfNewThread));
+            th.Start();
+        }
+        /// <summary>
+        /// 由新线程播放移动音效
+        /// </summary>
+        private void PlayMoveMusicOfNewThread()
+        {
+            if (player == null || !player.Stream.Equals(Resources.MoveSound))
+            {
+                SoundPlayer old = player;
+                player = new SoundPlayer(Resources.MoveSound);
+                if (old != null)
+                {
+                    old.Dispose();
+                }
+            }
+
+            player.Play();
+        }
+
+
+        /// <summary>
+        ///  播放完成拼图之后的音效，由新线程完成
+        /// </summary>
+        public void PlayFinishedMusic()
+        {
+            Thread th = new Thread(new ThreadStart(this.PlayFinishedMusicOfNewThread));
+            th.Start();
+        }
+        /// <summary>
+        /// 由新线程播放拼图成功音效
+        /// </summary>
+        private void PlayFinishedMusicOfNewThread()
+        {
+            if (player == null || !player.Stream.Equals(Resources.FinishedSound))
+            {
+                SoundPlayer old = player;
+                player = new SoundPlayer(Resources.FinishedSound);
+                if (old != null)
+                {
+                    old.Dispose();
+                }
+            }
+            player.Play();
+        }
+
+
+        /// <summary>
+        ///  播放开始拼图时的音效，由新线程完成
+        /// </summary>
+        public void PlayStartMusic()
+        {
+            Thread th = new Thread(new ThreadStart(PlayStartMusicOfNewThread));
+            th.Start();
+        }
+        /// <summary>
+        /// 由新线程播放开始音效
+        /// </summary>
+        private void PlayStartMusicOfNewThread()
+        {
+            if (player == null || !player.Stream.Equals(Resources.StartSound))
+            {
+                SoundPlayer old = player;
+                player = new SoundPlayer(Resources.StartSound);
+                if (old != null)
+                {
+                    old.Dispose();
+                }
+
+            }
+            player.Play();
+        }
+
+    }
+}
