@@ -20,13 +20,13 @@ namespace SpellPictureGame
             }
         }
 
-        public static string PictureFile = CurrentPath + @"\Pictures";
+        public static string PictureFile = Path.Combine(CurrentPath, "Pictures");
 
         /// <summary>
         /// Set once when the type is first used, from the working directory at that moment. It must
         /// stay textually after PictureFile, because static fields initialise in declaration order.
         /// </summary>
-        public static string dataFileName = PictureFile + @"\userDataFile.spell";
+        public static string dataFileName = Path.Combine(PictureFile, "userDataFile.spell");
 
         /// <summary>
         /// 读取用户数据
@@ -155,7 +155,7 @@ namespace SpellPictureGame
             if (File.Exists(dataFileName))
             {
                 // The backup is overwritten on every delete, so only the most recent file is kept.
-                File.Copy(dataFileName, PictureFile + @"\userDataBackUp.spell", true);
+                File.Copy(dataFileName, Path.Combine(PictureFile, "userDataBackUp.spell"), true);
                 File.Delete(dataFileName);
             }
         }
@@ -229,7 +229,7 @@ namespace SpellPictureGame
         /// <returns>图片image</returns>
         public static System.Drawing.Image GetSpellImageFromName(string name)
         {
-            return System.Drawing.Image.FromFile(PictureFile + "\\" + name + ".jpg");
+            return System.Drawing.Image.FromFile(Path.Combine(PictureFile, name + ".jpg"));
         }
 
         /// <summary>
@@ -252,12 +252,12 @@ namespace SpellPictureGame
                 fileName = Path.GetFileNameWithoutExtension(fileNames[i]);
                 extensionName = Path.GetExtension(fileNames[i]);
                 // The output is always saved as JPEG with a .jpg name, whatever the source format.
-                fileAddName = PictureFile + "\\" + fileName + ".jpg";
+                fileAddName = Path.Combine(PictureFile, fileName + ".jpg");
                 // Picks a free name by appending a counter: if cat.jpg exists, try cat1.jpg, then
                 // cat2.jpg. The counter restarts for every input file.
                 while (File.Exists(fileAddName))
                 {
-                    fileAddName = PictureFile + "\\" + fileName + (j++).ToString() + ".jpg";
+                    fileAddName = Path.Combine(PictureFile, fileName + (j++).ToString() + ".jpg");
                 }
                 img = System.Drawing.Image.FromFile(fileNames[i]);
                 System.Drawing.Image tempimg = img;
@@ -373,6 +373,6 @@ namespace SpellPictureGame
         /// Built from PictureFile, so like the other paths it is fixed by the working directory at
         /// type initialisation.
         /// </summary>
-        public static string UserSetFileName = PictureFile + @"\UserSet.ini";
+        public static string UserSetFileName = Path.Combine(PictureFile, "UserSet.ini");
     }
 }

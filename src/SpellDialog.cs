@@ -54,6 +54,7 @@ namespace SpellPictureGame {
 		private ToolStripMenuItem 中CToolStripMenuItem;
 		private ToolStripMenuItem 最小MToolStripMenuItem;
 		private ToolStripMenuItem 导入图片IToolStripMenuItem;
+		private ToolStripMenuItem promptToolStripMenuItem;
 
 		#endregion
 
@@ -142,6 +143,7 @@ namespace SpellPictureGame {
 			this.soundTurnOnToolStripMenuItem = new ToolStripMenuItem();
 			this.showPictureToolStripMenuItem = new ToolStripMenuItem();
 			this.导入图片IToolStripMenuItem = new ToolStripMenuItem();
+			this.promptToolStripMenuItem = new ToolStripMenuItem();
 			this.帮助HToolStripMenuItem = new ToolStripMenuItem();
 			this.gameRuleToolStripMenuItem = new ToolStripMenuItem();
 			this.关于AToolStripMenuItem = new ToolStripMenuItem();
@@ -263,7 +265,8 @@ namespace SpellPictureGame {
 				this.choiceImageToolStripMenuItem1,
 				this.soundTurnOnToolStripMenuItem,
 				this.showPictureToolStripMenuItem,
-				this.导入图片IToolStripMenuItem});
+				this.导入图片IToolStripMenuItem,
+				this.promptToolStripMenuItem});
 			this.工具TToolStripMenuItem1.Name = "工具TToolStripMenuItem1";
 			this.工具TToolStripMenuItem1.Size = new Size(59, 21);
 			this.工具TToolStripMenuItem1.Text = "工具(&T)";
@@ -300,6 +303,13 @@ namespace SpellPictureGame {
 			this.导入图片IToolStripMenuItem.Size = new Size(183, 22);
 			this.导入图片IToolStripMenuItem.Text = "导入图片(&I)";
 			this.导入图片IToolStripMenuItem.Click += new EventHandler(this.OnAppendFileMenuItemClick);
+			//
+			// promptToolStripMenuItem
+			//
+			this.promptToolStripMenuItem.Name = "promptToolStripMenuItem";
+			this.promptToolStripMenuItem.Size = new Size(183, 22);
+			this.promptToolStripMenuItem.Text = "提示(&P)";
+			this.promptToolStripMenuItem.Click += new EventHandler(this.OnPromptToolStripMenuItemClick);
 			//
 			// 帮助HToolStripMenuItem
 			//
@@ -1175,6 +1185,10 @@ namespace SpellPictureGame {
 		/// <param name="sender">触发事件对象</param>
 		/// <param name="e">触发事件的数据</param>
 		private void OnSpellDialogResizeEnd(object sender,EventArgs e) {
+			// AutoScale resizes the form inside InitializeComponent, before the manager exists.
+			if (this.manager == null) {
+				return;
+			}
 			// The window height changes by the same amount as the width, so the anchored picture
 			// box stays square. A width gain of 100 adds 100 to the height measured at the start
 			// of the resize.
@@ -1291,7 +1305,9 @@ namespace SpellPictureGame {
 		/// <param name="sender">触发事件对象</param>
 		/// <param name="e">触发事件的数据</param>
 		private void OnSpellPictrueBoxSizeChanged(object sender,EventArgs e) {
-			ChangeLastPictrueBoxSize();
+			if (this.manager != null) {
+				ChangeLastPictrueBoxSize();
+			}
 		}
 
 		/// <summary>
