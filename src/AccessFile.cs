@@ -239,7 +239,10 @@ namespace SpellPictureGame
         /// <returns>图片image</returns>
         public static System.Drawing.Image GetBreviaryImageFromName(string name)
         {
-            return Spell.ResizImage(GetSpellImageFromName(name), 30);
+            System.Drawing.Image img = GetSpellImageFromName(name);
+            System.Drawing.Image breviary = Spell.ResizImage(img, 30);
+            img.Dispose();
+            return breviary;
         }
 
         public static void SaveImages(string[] fileNames)

@@ -17,6 +17,11 @@ namespace SpellPictureGame
         public SoundPlayer player = null;
 
         /// <summary>
+        /// 各个播放线程更换和播放player时共用的锁
+        /// </summary>
+        private readonly object playerLock = new object();
+
+        /// <summary>
         /// 播放打开游戏窗体的音乐，有新线程来完成
         /// </summary>
         public void PlayOpenMusic()
@@ -30,20 +35,23 @@ namespace SpellPictureGame
         /// </summary>
         private void PlayOpenMusicOfNewThread()
         {
-            // The player is rebuilt only when it holds no player or holds a different sound
-            // stream; a repeat of the same sound reuses it.
-            if (player == null || !player.Stream.Equals(Resources.openSound))
+            lock (playerLock)
             {
-                // The new player is stored before the old one is disposed, so the field never
-                // points at a disposed player.
-                SoundPlayer old = player;
-                player = new SoundPlayer(Resources.openSound);
-                if (old != null)
+                // The player is rebuilt only when it holds no player or holds a different sound
+                // stream; a repeat of the same sound reuses it.
+                if (player == null || !player.Stream.Equals(Resources.openSound))
                 {
-                    old.Dispose();
+                    // The new player is stored before the old one is disposed, so the field never
+                    // points at a disposed player.
+                    SoundPlayer old = player;
+                    player = new SoundPlayer(Resources.openSound);
+                    if (old != null)
+                    {
+                        old.Dispose();
+                    }
                 }
+                player.Play();
             }
-            player.Play();
         }
 
 
@@ -61,15 +69,18 @@ namespace SpellPictureGame
         /// </summary>
         private void PlayCloseMusicOfNewThread()
         {
-            if (player == null || !player.Stream.Equals(Resources.CloseSound))
+            lock (playerLock)
             {
-                SoundPlayer old = player;
-                player = new SoundPlayer(Resources.CloseSound);
-                if (old != null)
-                    old.Dispose();
-            }
+                if (player == null || !player.Stream.Equals(Resources.CloseSound))
+                {
+                    SoundPlayer old = player;
+                    player = new SoundPlayer(Resources.CloseSound);
+                    if (old != null)
+                        old.Dispose();
+                }
 
-            player.Play();
+                player.Play();
+            }
             // Keeps this worker thread alive for one second after Play returns.
             Thread.Sleep(1000);
         }
@@ -88,17 +99,20 @@ namespace SpellPictureGame
         /// </summary>
         private void PlayMoveMusicOfNewThread()
         {
-            if (player == null || !player.Stream.Equals(Resources.MoveSound))
+            lock (playerLock)
             {
-                SoundPlayer old = player;
-                player = new SoundPlayer(Resources.MoveSound);
-                if (old != null)
+                if (player == null || !player.Stream.Equals(Resources.MoveSound))
                 {
-                    old.Dispose();
+                    SoundPlayer old = player;
+                    player = new SoundPlayer(Resources.MoveSound);
+                    if (old != null)
+                    {
+                        old.Dispose();
+                    }
                 }
-            }
 
-            player.Play();
+                player.Play();
+            }
         }
 
 
@@ -115,16 +129,19 @@ namespace SpellPictureGame
         /// </summary>
         private void PlayFinishedMusicOfNewThread()
         {
-            if (player == null || !player.Stream.Equals(Resources.FinishedSound))
+            lock (playerLock)
             {
-                SoundPlayer old = player;
-                player = new SoundPlayer(Resources.FinishedSound);
-                if (old != null)
+                if (player == null || !player.Stream.Equals(Resources.FinishedSound))
                 {
-                    old.Dispose();
+                    SoundPlayer old = player;
+                    player = new SoundPlayer(Resources.FinishedSound);
+                    if (old != null)
+                    {
+                        old.Dispose();
+                    }
                 }
+                player.Play();
             }
-            player.Play();
         }
 
 
@@ -141,17 +158,20 @@ namespace SpellPictureGame
         /// </summary>
         private void PlayStartMusicOfNewThread()
         {
-            if (player == null || !player.Stream.Equals(Resources.StartSound))
+            lock (playerLock)
             {
-                SoundPlayer old = player;
-                player = new SoundPlayer(Resources.StartSound);
-                if (old != null)
+                if (player == null || !player.Stream.Equals(Resources.StartSound))
                 {
-                    old.Dispose();
-                }
+                    SoundPlayer old = player;
+                    player = new SoundPlayer(Resources.StartSound);
+                    if (old != null)
+                    {
+                        old.Dispose();
+                    }
 
+                }
+                player.Play();
             }
-            player.Play();
         }
 
     }

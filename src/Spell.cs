@@ -95,6 +95,7 @@ namespace SpellPictureGame
             g.DrawRectangle(pen, 0, 0, img1.Width - 0.3F, img1.Height - 0.3F);
 
             g.Dispose();
+            pen.Dispose();
 
             img1.Save(@"c:aa.jpg");
 
@@ -361,6 +362,7 @@ namespace SpellPictureGame
             // Draws directly onto the image it is given and returns that same instance.
             Graphics g = Graphics.FromImage(img);
             g.DrawImage(Resources.promptImage, rect);
+            g.Dispose();
             return img;
         }
         #endregion
@@ -432,16 +434,14 @@ namespace SpellPictureGame
             }
             //排序
             timeInt.Sort();
-            //倒序
-            timeInt.Reverse();
 
             all = useTime.Second + useTime.Minute * 60 + useTime.Hour * 3600;
 
             for (int i = 0; i < timeInt.Count; i++)
             {
-                // Gives 1 plus the index of the first stored time larger than this one. With
-                // stored times 90, 50 and 30 and a time of 60, it returns 1. When no stored time
-                // is larger, it returns Count+1.
+                // Gives 1 plus the index of the first stored time larger than this one, so every
+                // faster or equal time ranks ahead. With stored times 30, 50 and 90 and a time of
+                // 60, it returns 3. When no stored time is larger, it returns Count+1.
                 if (all < timeInt[i])
                     return i + 1;
             }

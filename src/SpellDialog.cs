@@ -995,6 +995,7 @@ namespace SpellPictureGame {
 			this.gameTimer.Enabled = false;
 			this.spellPictureBox.Image = this.manager.GetPauseImage();
 			this.spellPictureBox.Enabled = false;
+			this.lastImagePictureBox.Enabled = false;
 		}
 
 		/// <summary>
@@ -1009,6 +1010,7 @@ namespace SpellPictureGame {
 			//开始后才能使用鼠标
 			this.spellPictureBox.Image = this.manager.BuildImage();
 			this.spellPictureBox.Enabled = true;
+			this.lastImagePictureBox.Enabled = true;
 		}
 
 		/// <summary>
@@ -1212,6 +1214,7 @@ namespace SpellPictureGame {
 		private void OnGameRuleToolStripMenuItemClick(object sender,EventArgs e) {
 			GameRuleDialog gameRule = new GameRuleDialog();
 			gameRule.ShowDialog();
+			gameRule.Dispose();
 		}
 
 		/// <summary>

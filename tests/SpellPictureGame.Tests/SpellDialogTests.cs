@@ -102,6 +102,10 @@ namespace SpellPictureGame.Tests
             Assert.Equal(1, AccessFile.GetOrder(5, 3));
             Assert.Equal(2, AccessFile.GetOrder(5, 4));
             Assert.Equal(1, AccessFile.GetOrder(50, 6));
+
+            // 按用时排名：用时更少的记录排在前面
+            AccessFile.WriteUserData(new[] { 90, 30, 50 }.Select(s => new UserData("a", 3, 1, DateTime.MinValue.AddSeconds(s))).ToArray());
+            Assert.Equal(3, Spell.GetOrder(DateTime.MinValue.AddSeconds(60), AccessFile.dataFileName));
         }
 
         [Fact]
@@ -115,11 +119,13 @@ namespace SpellPictureGame.Tests
             Assert.False(Find<PictureBox>(dialog, "spellPictureBox").Enabled);
             Color paused = CellPixel(dialog, 0);
             Assert.True(paused.R > 150 && paused.G > 150, paused.ToString());
+            Assert.False(Find<PictureBox>(dialog, "lastImagePictureBox").Enabled);
 
             Click(dialog, "pauseButton");
             Assert.Equal("暂停", Find<Button>(dialog, "pauseButton").Text);
             Assert.True(Field<Timer>(dialog, "gameTimer").Enabled);
             Assert.True(Find<PictureBox>(dialog, "spellPictureBox").Enabled);
+            Assert.True(Find<PictureBox>(dialog, "lastImagePictureBox").Enabled);
         }
 
         [Fact]
