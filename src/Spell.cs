@@ -87,21 +87,20 @@ namespace SpellPictureGame
             // A 0.3 px black border outlines each tile. It is inset by the pen width so the line
             // stays inside the bitmap.
             Pen pen = new Pen(Color.Black, 0.3F);
-            Image img1 = img;
 
-            Graphics g = Graphics.FromImage(img1);
+            Graphics g = Graphics.FromImage(img);
 
-            g.DrawImage(image, new Rectangle(0, 0, img1.Width, img1.Height), rect, GraphicsUnit.Pixel);
-            g.DrawRectangle(pen, 0, 0, img1.Width - 0.3F, img1.Height - 0.3F);
+            g.DrawImage(image, new Rectangle(0, 0, img.Width, img.Height), rect, GraphicsUnit.Pixel);
+            g.DrawRectangle(pen, 0, 0, img.Width - 0.3F, img.Height - 0.3F);
 
             g.Dispose();
             pen.Dispose();
 
-            img1.Save(@"c:aa.jpg");
+            img.Save(@"c:aa.jpg");
 
 
 
-            return img1;
+            return img;
         }
 
         #endregion
@@ -177,7 +176,7 @@ namespace SpellPictureGame
                     if (a != b)
                         Change(ref nArr[a], ref nArr[b]);
                 }
-            } while (IsEmptyExplain(nArr.ToArray()));
+            } while (IsUnsolvable(nArr));
 
 
             return nArr;
@@ -189,7 +188,7 @@ namespace SpellPictureGame
         /// </summary>
         /// <param name="arr">具有空白的块的乱序组</param>
         /// <returns>是否无法完成</returns>
-        private static bool IsEmptyExplain(int[] arr)
+        private static bool IsUnsolvable(int[] arr)
         {
             // Counts inversion pairs, where a larger number comes before a smaller one. For
             // {1,0,2} the count is 1, which is odd, so it returns true.
@@ -205,9 +204,7 @@ namespace SpellPictureGame
                 }
             }
 
-            bool IsTrue = (allNum % 2 != 0) ? true : false;
-
-            return IsTrue;
+            return allNum % 2 != 0;
         }
         #endregion
         /// <summary>
@@ -335,11 +332,9 @@ namespace SpellPictureGame
         /// <returns>合成之后的图片</returns>
         public static Image CoalitionImage(Image img, Image imgB)
         {
-            Image img1 = imgB;
             // Draws on a clone, so imgB itself is never changed. The result takes imgB's size, and
             // img is stretched to cover it.
-            Image img2 = img1.Clone() as System.Drawing.Image;
-            img1 = null;
+            Image img2 = imgB.Clone() as Image;
             Graphics g = Graphics.FromImage(img2);
 
             g.DrawImage(img, new Rectangle(0, 0, img2.Width, img2.Height));
@@ -591,11 +586,10 @@ namespace SpellPictureGame
             for (int i = 0; i < dataArr.Length; i++)
             {
                 itemArr[i] = new ListViewItem((i + 1).ToString());
-                string str = dataArr[i].UseTime.ToLongTimeString();
                 #region 显示数据
                 itemArr[i].SubItems.Add(dataArr[i].Name);
                 // Same layout, with the time used as the key column.
-                itemArr[i].SubItems.Add(str);
+                itemArr[i].SubItems.Add(dataArr[i].UseTime.ToLongTimeString());
                 itemArr[i].SubItems.Add(dataArr[i].Collectivity.ToString());
                 itemArr[i].SubItems.Add(dataArr[i].MoveTime.ToString());
                 itemArr[i].SubItems.Add(dataArr[i].PlayDateTime.ToString());
@@ -626,12 +620,11 @@ namespace SpellPictureGame
             for (int i = 0; i < dataArr.Length; i++)
             {
                 itemArr[i] = new ListViewItem((i + 1).ToString());
-                string str = dataArr[i].UseTime.ToLongTimeString();
                 #region 显示数据
                 itemArr[i].SubItems.Add(dataArr[i].Name);
                 // Same layout, with the play date as the key column.
                 itemArr[i].SubItems.Add(dataArr[i].PlayDateTime.ToString());
-                itemArr[i].SubItems.Add(str);
+                itemArr[i].SubItems.Add(dataArr[i].UseTime.ToLongTimeString());
                 itemArr[i].SubItems.Add(dataArr[i].Collectivity.ToString());
                 itemArr[i].SubItems.Add(dataArr[i].MoveTime.ToString());
 
