@@ -247,13 +247,12 @@ namespace SpellPictureGame
 
         public static void SaveImages(string[] fileNames)
         {
-            string fileName, extensionName, fileAddName;
+            string fileName, fileAddName;
             System.Drawing.Image img = null;
             for (int i = 0; i < fileNames.Length; i++)
             {
                 int j = 1;
                 fileName = Path.GetFileNameWithoutExtension(fileNames[i]);
-                extensionName = Path.GetExtension(fileNames[i]);
                 // The output is always saved as JPEG with a .jpg name, whatever the source format.
                 fileAddName = Path.Combine(PictureFile, fileName + ".jpg");
                 // Picks a free name by appending a counter: if cat.jpg exists, try cat1.jpg, then
@@ -287,12 +286,12 @@ namespace SpellPictureGame
         /// </summary>
         public static SetData GetSetData()
         {
-            SetData userData = new SetData();
+            SetData setData = new SetData();
 
             if (!File.Exists(UserSetFileName))
             {
                 // With no settings file, the defaults of a new SetData are returned.
-                return userData;
+                return setData;
             }
 
             XmlTextReader reader = new XmlTextReader(UserSetFileName);
@@ -320,23 +319,23 @@ namespace SpellPictureGame
                         switch (reader.Name)
                         {
                             case "Name":
-                                userData.Name = currentValue;
+                                setData.Name = currentValue;
                                 break;
                             case "Sound":
                                 // bool.Parse accepts the "True"/"False" that WriteSetData writes
                                 // and throws on anything else.
-                                userData.Sound = bool.Parse(currentValue);
+                                setData.Sound = bool.Parse(currentValue);
                                 break;
                             case "PictureName":
-                                userData.PictureName = currentValue;
+                                setData.PictureName = currentValue;
                                 break;
                             case "Grade":
                                 // Throws on non-numeric text, so a damaged settings file stops the
                                 // whole read.
-                                userData.Grade = int.Parse(currentValue);
+                                setData.Grade = int.Parse(currentValue);
                                 break;
                             case "CountDown":
-                                userData.CountDown = bool.Parse(currentValue);
+                                setData.CountDown = bool.Parse(currentValue);
                                 break;
                             default:
                                 break;
@@ -349,7 +348,7 @@ namespace SpellPictureGame
 
             reader.Close();
 
-            return userData;
+            return setData;
         }
 
         /// <summary>
