@@ -40,8 +40,8 @@ namespace SpellPictureGame {
 		private ToolStripMenuItem gameRuleToolStripMenuItem;
 		private PictureBox lastImagePictureBox;
 		private GroupBox groupBox1;
-		private ComboBox comboBox2;
-		private ComboBox comboBox3;
+		private ComboBox minuteComboBox;
+		private ComboBox secondComboBox;
 		private Label label5;
 		private Label label7;
 		private TextBox textBox1;
@@ -49,7 +49,7 @@ namespace SpellPictureGame {
 		private Label label8;
 		private Label label6;
 		private ToolStripMenuItem 视图VToolStripMenuItem;
-		private ToolStripMenuItem 原始大小mToolStripMenuItem;
+		private ToolStripMenuItem 界面尺寸MToolStripMenuItem;
 		private ToolStripMenuItem 最大LToolStripMenuItem;
 		private ToolStripMenuItem 中CToolStripMenuItem;
 		private ToolStripMenuItem 最小MToolStripMenuItem;
@@ -134,7 +134,7 @@ namespace SpellPictureGame {
 			this.排行榜PToolStripMenuItem = new ToolStripMenuItem();
 			this.退出QToolStripMenuItem = new ToolStripMenuItem();
 			this.视图VToolStripMenuItem = new ToolStripMenuItem();
-			this.原始大小mToolStripMenuItem = new ToolStripMenuItem();
+			this.界面尺寸MToolStripMenuItem = new ToolStripMenuItem();
 			this.最大LToolStripMenuItem = new ToolStripMenuItem();
 			this.中CToolStripMenuItem = new ToolStripMenuItem();
 			this.最小MToolStripMenuItem = new ToolStripMenuItem();
@@ -166,8 +166,8 @@ namespace SpellPictureGame {
 			this.groupBox1 = new GroupBox();
 			this.countdownCheckBox = new CheckBox();
 			this.textBox1 = new TextBox();
-			this.comboBox2 = new ComboBox();
-			this.comboBox3 = new ComboBox();
+			this.minuteComboBox = new ComboBox();
+			this.secondComboBox = new ComboBox();
 			this.label5 = new Label();
 			this.label8 = new Label();
 			this.label6 = new Label();
@@ -220,20 +220,20 @@ namespace SpellPictureGame {
 			// 视图VToolStripMenuItem
 			//
 			this.视图VToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] {
-				this.原始大小mToolStripMenuItem});
+				this.界面尺寸MToolStripMenuItem});
 			this.视图VToolStripMenuItem.Name = "视图VToolStripMenuItem";
 			this.视图VToolStripMenuItem.Size = new Size(60, 21);
 			this.视图VToolStripMenuItem.Text = "视图(&V)";
 			//
-			// 原始大小mToolStripMenuItem
+			// 界面尺寸MToolStripMenuItem
 			//
-			this.原始大小mToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] {
+			this.界面尺寸MToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] {
 				this.最大LToolStripMenuItem,
 				this.中CToolStripMenuItem,
 				this.最小MToolStripMenuItem});
-			this.原始大小mToolStripMenuItem.Name = "原始大小mToolStripMenuItem";
-			this.原始大小mToolStripMenuItem.Size = new Size(144, 22);
-			this.原始大小mToolStripMenuItem.Text = "界面尺寸(&M)";
+			this.界面尺寸MToolStripMenuItem.Name = "界面尺寸MToolStripMenuItem";
+			this.界面尺寸MToolStripMenuItem.Size = new Size(144, 22);
+			this.界面尺寸MToolStripMenuItem.Text = "界面尺寸(&M)";
 			//
 			// 最大LToolStripMenuItem
 			//
@@ -498,8 +498,8 @@ namespace SpellPictureGame {
 			this.groupBox1.Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			this.groupBox1.Controls.Add(this.countdownCheckBox);
 			this.groupBox1.Controls.Add(this.textBox1);
-			this.groupBox1.Controls.Add(this.comboBox2);
-			this.groupBox1.Controls.Add(this.comboBox3);
+			this.groupBox1.Controls.Add(this.minuteComboBox);
+			this.groupBox1.Controls.Add(this.secondComboBox);
 			this.groupBox1.Controls.Add(this.label5);
 			this.groupBox1.Controls.Add(this.label8);
 			this.groupBox1.Controls.Add(this.label6);
@@ -535,30 +535,30 @@ namespace SpellPictureGame {
 			this.textBox1.TabIndex = 6;
 			this.textBox1.Text = "注意：\r\n  如果没有在这段时间内完成拼图，这次拼图就失败！需重新开始！";
 			//
-			// comboBox2
+			// minuteComboBox
 			//
-			this.comboBox2.DropDownHeight = 80;
-			this.comboBox2.DropDownStyle = ComboBoxStyle.DropDownList;
-			this.comboBox2.DropDownWidth = 37;
-			this.comboBox2.Enabled = false;
-			this.comboBox2.FormattingEnabled = true;
-			this.comboBox2.IntegralHeight = false;
-			this.comboBox2.Location = new Point(46, 50);
-			this.comboBox2.Name = "comboBox2";
-			this.comboBox2.Size = new Size(48, 20);
-			this.comboBox2.TabIndex = 0;
+			this.minuteComboBox.DropDownHeight = 80;
+			this.minuteComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
+			this.minuteComboBox.DropDownWidth = 37;
+			this.minuteComboBox.Enabled = false;
+			this.minuteComboBox.FormattingEnabled = true;
+			this.minuteComboBox.IntegralHeight = false;
+			this.minuteComboBox.Location = new Point(46, 50);
+			this.minuteComboBox.Name = "minuteComboBox";
+			this.minuteComboBox.Size = new Size(48, 20);
+			this.minuteComboBox.TabIndex = 0;
 			//
-			// comboBox3
+			// secondComboBox
 			//
-			this.comboBox3.DropDownHeight = 80;
-			this.comboBox3.DropDownStyle = ComboBoxStyle.DropDownList;
-			this.comboBox3.Enabled = false;
-			this.comboBox3.FormattingEnabled = true;
-			this.comboBox3.IntegralHeight = false;
-			this.comboBox3.Location = new Point(46, 76);
-			this.comboBox3.Name = "comboBox3";
-			this.comboBox3.Size = new Size(48, 20);
-			this.comboBox3.TabIndex = 0;
+			this.secondComboBox.DropDownHeight = 80;
+			this.secondComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
+			this.secondComboBox.Enabled = false;
+			this.secondComboBox.FormattingEnabled = true;
+			this.secondComboBox.IntegralHeight = false;
+			this.secondComboBox.Location = new Point(46, 76);
+			this.secondComboBox.Name = "secondComboBox";
+			this.secondComboBox.Size = new Size(48, 20);
+			this.secondComboBox.TabIndex = 0;
 			//
 			// label5
 			//
@@ -627,7 +627,7 @@ namespace SpellPictureGame {
 			this.StartPosition = FormStartPosition.CenterScreen;
 			this.Text = "David拼图";
 			this.ResizeBegin += new EventHandler(this.OnSpellDialogResizeBegin);
-			this.SizeChanged += new EventHandler(this.OnSpellDialogResizeEnd);
+			this.SizeChanged += new EventHandler(this.OnSpellDialogSizeChanged);
 			this.menuStrip1.ResumeLayout(false);
 			this.menuStrip1.PerformLayout();
 			((System.ComponentModel.ISupportInitialize)(this.miniPictureBox)).EndInit();
@@ -656,15 +656,15 @@ namespace SpellPictureGame {
 		/// </summary>
 		private void InitCountdown() {
 			for (int i = 0; i < 60; i++) {
-				this.comboBox2.Items.Add(i);
+				this.minuteComboBox.Items.Add(i);
 			}
 			// The default limit is 1 minute 0 seconds. Each list holds 0 to 59.
-			this.comboBox2.SelectedIndex = 1;
+			this.minuteComboBox.SelectedIndex = 1;
 
 			for (int i = 0; i < 60; i++) {
-				this.comboBox3.Items.Add(i);
+				this.secondComboBox.Items.Add(i);
 			}
-			this.comboBox3.SelectedIndex = 0;
+			this.secondComboBox.SelectedIndex = 0;
 		}
 
 		/// <summary>
@@ -965,10 +965,10 @@ namespace SpellPictureGame {
 		/// <param name="sender">触发事件对象</param>
 		/// <param name="e">触发事件的数据</param>
 		private void OnOrderToolStripMenuItemClick(object sender,EventArgs e) {
-			UserDataDailog userData = new UserDataDailog();
-			userData.Owner = this;
-			userData.ShowDialog();
-			userData.Dispose();
+			UserDataDailog orderDialog = new UserDataDailog();
+			orderDialog.Owner = this;
+			orderDialog.ShowDialog();
+			orderDialog.Dispose();
 		}
 
 		/// <summary>
@@ -1158,15 +1158,15 @@ namespace SpellPictureGame {
 				this.gradeComboBox.Enabled = true;
 				// The limit boxes are re-enabled only when the countdown is on.
 				if (this.countdownCheckBox.Checked) {
-					this.comboBox2.Enabled = true;
-					this.comboBox3.Enabled = true;
+					this.minuteComboBox.Enabled = true;
+					this.secondComboBox.Enabled = true;
 					
 				}
 				this.lastImagePictureBox.Enabled = false;
 			} else {
 				this.gradeComboBox.Enabled = false;
-				this.comboBox2.Enabled = false;
-				this.comboBox3.Enabled = false;
+				this.minuteComboBox.Enabled = false;
+				this.secondComboBox.Enabled = false;
 				this.lastImagePictureBox.Enabled = true;
 			}
 		}
@@ -1186,7 +1186,7 @@ namespace SpellPictureGame {
 		/// </summary>
 		/// <param name="sender">触发事件对象</param>
 		/// <param name="e">触发事件的数据</param>
-		private void OnSpellDialogResizeEnd(object sender,EventArgs e) {
+		private void OnSpellDialogSizeChanged(object sender,EventArgs e) {
 			// AutoScale resizes the form inside InitializeComponent, before the manager exists.
 			if (this.manager == null) {
 				return;
@@ -1244,13 +1244,13 @@ namespace SpellPictureGame {
 				// next start.
 				this.StopSpell();
 				this.countDownProgressBar.Visible = true;
-				this.comboBox2.Enabled = true;
-				this.comboBox3.Enabled = true;
+				this.minuteComboBox.Enabled = true;
+				this.secondComboBox.Enabled = true;
 				this.beginCountDown = true;
 			} else {
 				this.countDownProgressBar.Visible = false;
-				this.comboBox2.Enabled = false;
-				this.comboBox3.Enabled = false;
+				this.minuteComboBox.Enabled = false;
+				this.secondComboBox.Enabled = false;
 				this.beginCountDown = false;
 			}
 		}
@@ -1259,8 +1259,8 @@ namespace SpellPictureGame {
 		/// 设置倒计时间的值
 		/// </summary>
 		private void SetCountDownValue() {
-			int min = int.Parse(this.comboBox2.Text);
-			int second = int.Parse(this.comboBox3.Text);
+			int min = int.Parse(this.minuteComboBox.Text);
+			int second = int.Parse(this.secondComboBox.Text);
 			this.countDownTime = min * 60 + second;
 		}
 		
@@ -1324,7 +1324,7 @@ namespace SpellPictureGame {
 			int lastX = x + spellSize;
 			// The box sits right of the grid, level with the bottom row. With grade 3, width 300
 			// and location (146, 28), it gets size 100 at (446, 28 + 100*2 = 228).
-			int lastY = (int)(y + ((float)spellSize / (float)this.grade) * (this.grade - 1));
+			int lastY = (int)(y + ((float)spellSize / this.grade) * (this.grade - 1));
 			this.lastImagePictureBox.Location = new Point(lastX,lastY);
 			this.lastImagePictureBox.Width = this.lastImagePictureBox.Height = lastSize;
 		}
@@ -1357,7 +1357,7 @@ namespace SpellPictureGame {
 			// The last-tile slot is reset to the empty image, so the next start swaps a fresh
 			// pair.
 			this.manager.data.LastImage = Spell.GetEmptyImage(Resources.emptyImage);
-			this.lastImagePictureBox.Image = Spell.GetEmptyImage(Resources.emptyImage); ;
+			this.lastImagePictureBox.Image = Spell.GetEmptyImage(Resources.emptyImage);
 			this.emptyIn = false;
 		}
 

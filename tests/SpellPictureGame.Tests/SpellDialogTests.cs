@@ -148,8 +148,8 @@ namespace SpellPictureGame.Tests
         {
             SpellDialog dialog = Open();
             Find<CheckBox>(dialog, "countdownCheckBox").Checked = true;
-            Find<ComboBox>(dialog, "comboBox2").SelectedIndex = 0;
-            Find<ComboBox>(dialog, "comboBox3").SelectedIndex = 5;
+            Find<ComboBox>(dialog, "minuteComboBox").SelectedIndex = 0;
+            Find<ComboBox>(dialog, "secondComboBox").SelectedIndex = 5;
             Click(dialog, "startButton");
             ProgressBar bar = Find<ProgressBar>(dialog, "countDownProgressBar");
             Assert.True(bar.Visible);
