@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Media;
 using System.Threading;
 using SpellPictureGame.Properties;
@@ -35,23 +36,7 @@ namespace SpellPictureGame
         /// </summary>
         private void PlayOpenMusicOfNewThread()
         {
-            lock (playerLock)
-            {
-                // The player is rebuilt only when it holds no player or holds a different sound
-                // stream; a repeat of the same sound reuses it.
-                if (player == null || !player.Stream.Equals(Resources.openSound))
-                {
-                    // The new player is stored before the old one is disposed, so the field never
-                    // points at a disposed player.
-                    SoundPlayer old = player;
-                    player = new SoundPlayer(Resources.openSound);
-                    if (old != null)
-                    {
-                        old.Dispose();
-                    }
-                }
-                player.Play();
-            }
+            PlaySound(Resources.openSound);
         }
 
 
@@ -69,18 +54,7 @@ namespace SpellPictureGame
         /// </summary>
         private void PlayCloseMusicOfNewThread()
         {
-            lock (playerLock)
-            {
-                if (player == null || !player.Stream.Equals(Resources.CloseSound))
-                {
-                    SoundPlayer old = player;
-                    player = new SoundPlayer(Resources.CloseSound);
-                    if (old != null)
-                        old.Dispose();
-                }
-
-                player.Play();
-            }
+            PlaySound(Resources.CloseSound);
             // Keeps this worker thread alive for one second after Play returns.
             Thread.Sleep(1000);
         }
@@ -99,20 +73,7 @@ namespace SpellPictureGame
         /// </summary>
         private void PlayMoveMusicOfNewThread()
         {
-            lock (playerLock)
-            {
-                if (player == null || !player.Stream.Equals(Resources.MoveSound))
-                {
-                    SoundPlayer old = player;
-                    player = new SoundPlayer(Resources.MoveSound);
-                    if (old != null)
-                    {
-                        old.Dispose();
-                    }
-                }
-
-                player.Play();
-            }
+            PlaySound(Resources.MoveSound);
         }
 
 
@@ -129,19 +90,7 @@ namespace SpellPictureGame
         /// </summary>
         private void PlayFinishedMusicOfNewThread()
         {
-            lock (playerLock)
-            {
-                if (player == null || !player.Stream.Equals(Resources.FinishedSound))
-                {
-                    SoundPlayer old = player;
-                    player = new SoundPlayer(Resources.FinishedSound);
-                    if (old != null)
-                    {
-                        old.Dispose();
-                    }
-                }
-                player.Play();
-            }
+            PlaySound(Resources.FinishedSound);
         }
 
 
@@ -158,17 +107,29 @@ namespace SpellPictureGame
         /// </summary>
         private void PlayStartMusicOfNewThread()
         {
+            PlaySound(Resources.StartSound);
+        }
+
+        /// <summary>
+        /// 在锁内换成指定音效的player并播放，各个播放线程共用
+        /// </summary>
+        /// <param name="sound">音效的流</param>
+        private void PlaySound(Stream sound)
+        {
             lock (playerLock)
             {
-                if (player == null || !player.Stream.Equals(Resources.StartSound))
+                // The player is rebuilt only when it holds no player or holds a different sound
+                // stream; a repeat of the same sound reuses it.
+                if (player == null || !player.Stream.Equals(sound))
                 {
+                    // The new player is stored before the old one is disposed, so the field never
+                    // points at a disposed player.
                     SoundPlayer old = player;
-                    player = new SoundPlayer(Resources.StartSound);
+                    player = new SoundPlayer(sound);
                     if (old != null)
                     {
                         old.Dispose();
                     }
-
                 }
                 player.Play();
             }
