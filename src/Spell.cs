@@ -70,11 +70,10 @@ namespace SpellPictureGame
             // One tile per rectangle. rectArr must hold at least row*row entries, in reading
             // order.
             Image[] img = new Image[row * row];
-            bool isLast = false;
 
             for (int i = 0; i < img.Length; i++)
             {
-                img[i] = GetASonImage(image, rectArr[i], isLast);
+                img[i] = GetASonImage(image, rectArr[i], false);
             }
             return img;
         }
